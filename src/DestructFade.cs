@@ -33,9 +33,9 @@ public class DestructFade : MonoBehaviour {
 		foreach (Material m in thisRenderer.materials)
 		{
 		m.shader = theShader;
-		// Each material eases toward clear from the first material's colour. With fadeSpeed 2 at
+		// Each material eases toward clear from its own colour. With fadeSpeed 2 at
 		// 60 fps, it moves about 3% per frame.
-		m.color = Color.Lerp(thisRenderer.material.color, colorEnd, (Time.deltaTime * fadeSpeed));	
+		m.color = Color.Lerp(m.color, colorEnd, (Time.deltaTime * fadeSpeed));	
 		}
 		
 		}

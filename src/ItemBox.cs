@@ -93,9 +93,8 @@ public class ItemBox : MonoBehaviour
         if (trapChest)
             commonChest = true;
 
-        // Max is exclusive and index 0 is never chosen: with 4 entries this picks 1 to 3, so
-        // itemChoices needs at least 2 entries.
-        int random = Random.Range(1, player.itemChoices.Length);//shooting for number of common items in array
+        // Max is exclusive: with 4 entries this picks 0 to 3.
+        int random = Random.Range(0, player.itemChoices.Length);//shooting for number of common items in array
 
         Vector3 leftRight = Vector3.zero;//Create new vector to move the two chest around if the bonus item is on
 
@@ -126,8 +125,7 @@ public class ItemBox : MonoBehaviour
 
         if (player.bonusItem)
         {
-            // Range(0, 1) always returns 0, so the bonus drop is always commonItems[0].
-            random = Random.Range(0, 1);//spawns only common items
+            random = Random.Range(0, player.commonItems.Length);//spawns only common items
             Instantiate(player.commonItems[random], offset.position - leftRight, Quaternion.identity);
         }
 

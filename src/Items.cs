@@ -177,10 +177,10 @@ public class Items : MonoBehaviour
 
                 foreach (Collider hit2Enemy in colliders)
                 {
-                    // Enemy-targeting traps deal twice class 3's strength instead of power.
+                    // Enemy-targeting traps deal twice the class's strength instead of power.
                     // Colliders not on layer 25 (layer 30) damage the player.
                     if (targetLayer == 25 && hit2Enemy.gameObject.layer == 25)
-                        hit2Enemy.GetComponent<Enemy>().TakeHit(player.things[3].strength * 2, false, true, false);
+                        hit2Enemy.GetComponent<Enemy>().TakeHit(player.things[player.myClass].strength * 2, false, true, false);
                     else if (hit2Enemy.gameObject.layer == 25)
                         hit2Enemy.GetComponent<Enemy>().TakeHit(power, false, true, false);
                     else

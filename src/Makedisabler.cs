@@ -9,7 +9,7 @@ public class MakeDisabler : MonoBehaviour
 
     void Awake()
     {
-
+        AddDisabler();
     }
 
     /// <summary>

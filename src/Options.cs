@@ -93,9 +93,8 @@ public class Options : MonoBehaviour {
 	
 		camra = Camera.main;
 
-		// The && chain only resizes when neither dimension matches, and it tests 640 against width
-		// and 1024 against height, the reverse of the 1024x640 that is set.
-		if (Screen.fullScreen && Screen.width != 640 && Screen.height != 1024 && !Application.isWebPlayer){
+		// The && chain only resizes when neither dimension matches the 1024x640 that is set.
+		if (Screen.fullScreen && Screen.width != 1024 && Screen.height != 640 && !Application.isWebPlayer){
 			Screen.SetResolution(1024, 640, true);
 		}
 	}
