@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
@@ -21,5 +22,7 @@ public static class Game {
 	public static string Play (params string[] lines) { return string.Concat(lines.Select(Program.Play)); }
 	public static GameObject Find (string name) { return GameObject.Find(name); }
 	public static T Get<T> (string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
+	// Each T on an active scene object.
+	public static List<T> All<T> () where T : Component { return Engine.Components<T>(); }
 	public static bool Shows (string text) { return Engine.screen.Any(s => s.Key == text); }
 }
