@@ -16,14 +16,14 @@ public static class Program {
 		KeyCode key;
 		switch (w[0]) {
 		case "show":
-			string text = "== " + Application.loadedLevelName + "\n";
+			string text = "== " + Engine.screenLevel + "\n";
 			foreach (var shown in Engine.screen) text += shown.Key + "\n";
 			return text;
 		case "wait":
 			Engine.Frames((int)Math.Round(float.Parse(w[1]) * 60));
 			return "";
 		case "point":
-			Input.Point(GameObject.Find(w[1]));
+			Input.Point(Named(w[1]));
 			break;
 		case "mouse":
 			Input.Move(float.Parse(w[1]), float.Parse(w[2]));
@@ -32,7 +32,7 @@ public static class Program {
 			Input.Click();
 			break;
 		case "goto":
-			GameObject target = GameObject.Find(w[1]);
+			GameObject target = Named(w[1]);
 			if (!target) return "no " + w[1] + "\n";
 			Scenes.Walk(target.transform.position, 2);
 			break;
@@ -47,4 +47,14 @@ public static class Program {
 		Engine.Frames(1);
 		return "";
 	}
+
+	// The scene object of that name or path's end ("Room5/GoChange"), an active one first: the
+	// player may walk to a room that is off for being far.
+	static GameObject Named (string name) {
+		GameObject found = null;
+		foreach (GameObject g in Engine.objects)
+			if (!g.transform.root.gameObject.asset && ("/" + Path(g.transform)).EndsWith("/" + name) && (!found || !found.live && g.live)) found = g;
+		return found;
+	}
+	static string Path (Transform t) { return t.parent ? Path(t.parent) + "/" + t.name : t.name; }
 }
