@@ -87,7 +87,7 @@ public static class Scenes {
 		GameObject player = new GameObject("_Player");
 		player.tag = "Player";
 		player.layer = 30;
-		Box(player, 0.5f, 2, 0.5f);
+		Box(player, 1, 2, 1);
 		GameObject cam = Camera(player.transform);
 		cam.AddComponent<vp_FPCamera>();
 		GameObject weapon = Obj("WeaponCamera", cam.transform, 0, 0, 0);
@@ -99,8 +99,8 @@ public static class Scenes {
 		weapon.AddComponent<Vignetting>();
 		weapon.AddComponent<PP_Pixelated>();
 		// Far enough ahead that an arrow's backward sweep misses the player's own box.
-		Obj("Bow", cam.transform, 0, 0, 1.4f).tag = "Dildo";
-		Obj("Staff", cam.transform, 0, 0, 1.4f).tag = "Dildo2";
+		Obj("Bow", cam.transform, 0, 0, 1.7f).tag = "Dildo";
+		Obj("Staff", cam.transform, 0, 0, 1.7f).tag = "Dildo2";
 	}
 
 	static void Game () {
@@ -278,7 +278,7 @@ public static class Scenes {
 		sprite.AddComponent<SpriteRenderer>();
 		sprite.AddComponent<AudioSource>();
 		sprite.AddComponent<Rigidbody>().useGravity = false;
-		Box(sprite, 0.6f, 2, 0.6f);
+		Box(sprite, 0.2f, 2, 0.2f);
 		GameObject bar = Obj("HpBar", sprite.transform, 0, 1.3f, 0);
 		bar.AddComponent<MeshRenderer>().enabled = false;
 		Enemy enemy = sprite.AddComponent<Enemy>();

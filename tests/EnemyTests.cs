@@ -143,4 +143,32 @@ public class EnemyTests {
 		Assert.Equal("Death", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("c"));
 	}
+
+	// Job 19's other kinds: a blob bursts on the player, ranged foes shoot, bombers throw, and an invisible player is lost.
+	[Fact]
+	public void EnemyAttackKinds () {
+		PlayerClass p = Run();
+		Enemy blob = Foe("Blob");
+		blob.body.transform.position = Player + Vector3.back * 6;
+		blob.body.transform.rotation = Quaternion.identity;
+		Game.Play("wait 8");
+		Assert.Equal(0, blob.health);
+		Assert.True(p.currentHP < 80);
+		p.currentFloor = 2;
+		Game.Play("goto GoChange", "F", "wait 2");
+		// Kept in front of the player, facing it, until both have shot.
+		bool bomb = false;
+		for (int i = 0; i < 40 && !bomb; i++) {
+			foreach (string kind in new[] { "Archer", "Bomber" }) {
+				Foe(kind).body.transform.position = Player + Vector3.back * 8;
+				Foe(kind).body.transform.rotation = Quaternion.identity;
+			}
+			Game.Play("wait 0.25");
+			bomb = Game.All<Bomb>().Any();
+		}
+		Assert.True(bomb && Foe("Archer").body.audio.plays > 0);
+		p.StartCoroutine("SetInvis");
+		Game.Play("wait 1");
+		Assert.False(Foe("Archer").transform.parent.parent.GetComponent<LookAtCamera>().enabled);
+	}
 }
