@@ -193,7 +193,6 @@ namespace UnityEngine {
 		public Vector3 lossyScale { get { return p ? Vector3.Scale(p.lossyScale, ls) : ls; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 TransformPoint (Vector3 v) {
 			v = lp + lr * Vector3.Scale(ls, v);
 			return p ? p.TransformPoint(v) : v;
@@ -207,12 +206,11 @@ namespace UnityEngine {
 			Vector3 d = point - position;
 			if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d);
 		}
-		public void LookAt (Transform target) { LookAt(target.position); }
-		public void Translate (Vector3 v, Space relativeTo) { position += relativeTo == Space.Self ? rotation * v : v; }
 		public Transform Find (string name) {
 			foreach (Transform c in children) if (c.name == name) return c;
 			return null;
 		}
+		public void Translate (Vector3 v, Space relativeTo) { position += relativeTo == Space.Self ? rotation * v : v; }
 	}
 
 	public enum Space { World, Self }
