@@ -209,16 +209,9 @@ public static class Scenes {
 		spawner.roomSize = 8;
 		int[][] floors = { new[] { 0 }, new[] { 0, 2 }, new[] { 0, 1, 2 }, new[] { 0, 1, 3 }, new[] { 0, 1, 2, 3 }, new[] { 0, 1, 2, 3 }, new[] { 4 } };
 		foreach (int[] floor in floors) spawner.enemies.Add(new EnemySpawner.e { enemy = System.Array.ConvertAll(floor, i => enemies[i]) });
-		GameObject chest = Obj("Chest", room.transform, 5, 0.5f, 5);
-		chest.tag = "Interact";
-		chest.AddComponent<SpriteRenderer>();
-		chest.AddComponent<AudioSource>();
-		Box(chest, 1, 1, 1);
-		ItemBox box = chest.AddComponent<ItemBox>();
-		box.open = new Sprite { name = "ChestOpen" };
-		box.offset = Obj("Offset", chest.transform, 0, 0.5f, -1.2f).transform;
-		box.checkParent = box.trapChest = true;
-		box.bomb = bomb;
+		Chest(room.transform, true);
+		// A chest with no trap, the one that can drop a special item.
+		Chest(Obj("Alcove", room.transform, -5, 0, 5).transform, false);
 		GameObject change = Obj("GoChange", room.transform, 0, 1, -8);
 		change.tag = "Interact";
 		change.AddComponent<SpriteRenderer>();
@@ -257,6 +250,20 @@ public static class Scenes {
 		cloud.AddComponent<MakeRain>().rain = rainDrop;
 		Box(Obj("RainPlane", room.transform, 0, 0.05f, 0), 6, 0.1f, 6);
 		return room;
+	}
+
+	static void Chest (Transform parent, bool trap) {
+		GameObject chest = Obj("Chest", parent, trap ? 5 : 0, 0.5f, trap ? 5 : 0);
+		chest.tag = "Interact";
+		chest.AddComponent<SpriteRenderer>();
+		chest.AddComponent<AudioSource>();
+		Box(chest, 1, 1, 1);
+		ItemBox box = chest.AddComponent<ItemBox>();
+		box.open = new Sprite { name = "ChestOpen" };
+		box.offset = Obj("Offset", chest.transform, 0, 0.5f, -1.2f).transform;
+		box.checkParent = true;
+		box.trapChest = trap;
+		box.bomb = bomb;
 	}
 
 	// An enemy as Enemy expects it: the body walks, its Looker faces the camera and bobs, and the
