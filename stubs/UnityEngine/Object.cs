@@ -9,7 +9,8 @@ namespace UnityEngine {
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
 		public static implicit operator bool (Object o) { return !ReferenceEquals(o, null) && !o.dead; }
-		public static bool operator == (Object a, Object b) { bool an = !a, bn = !b; return an || bn ? an && bn : ReferenceEquals(a, b); }
+		// As in Unity, a destroyed object equals null; two objects otherwise compare by reference.
+		public static bool operator == (Object a, Object b) { return ReferenceEquals(a, null) || ReferenceEquals(b, null) ? !a && !b : ReferenceEquals(a, b); }
 		public static bool operator != (Object a, Object b) { return !(a == b); }
 		public override bool Equals (object o) { return o is Object ? this == (Object)o : o == null && !this; }
 		public override int GetHashCode () { return base.GetHashCode(); }
