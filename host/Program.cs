@@ -14,6 +14,7 @@ public static class Program {
 		string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return "";
 		KeyCode key;
+		if ((w[0] == "goto" || w[0] == "fire") && !GameObject.Find("_Player")) return "no player in " + Application.loadedLevelName + "\n";
 		switch (w[0]) {
 		case "show":
 			string text = "== " + Engine.screenLevel + "\n";
