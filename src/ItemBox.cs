@@ -82,6 +82,7 @@ public class ItemBox : MonoBehaviour
                 incendiary.GetComponentInChildren<Bomb>().speed = 0;
                 incendiary.GetComponentInChildren<Bomb>().explodeImpact = false;
                 incendiary.GetComponentInChildren<Bomb>().hitboth = true;
+                incendiary.GetComponentInChildren<Bomb>().damage = damage;
 
                 if (!player.god)
                     enabled = false;

@@ -175,6 +175,7 @@ public class Options : MonoBehaviour {
 			Destroy(Camera.main.transform.parent.gameObject);
 			Destroy(gameObject);
 			Application.LoadLevel("Title");
+			return;
 		}
 
 		// The menu opens itself whenever the cursor is unlocked after a short grace period, longer

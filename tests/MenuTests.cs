@@ -155,9 +155,11 @@ public class MenuTests {
 		Assert.True(Time.timeScale < 0.001f);
 		Game.Play("mouse 100 40", "click");
 		Assert.Equal(1, Time.timeScale);
-		Game.Play("Escape", "Y");
+		Game.Play("Escape", "Y", "wait 0.1");
 		Assert.Equal("Title", Level);
 		Assert.Null(Game.Find("_Player"));
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(Game.Shows("#black"));
 	}
 
 	[Fact]

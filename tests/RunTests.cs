@@ -108,6 +108,13 @@ public class RunTests {
 		var drops = Game.All<Items>().Except(old).ToList();
 		Assert.Equal(2, drops.Count);
 		Assert.All(drops, i => Assert.Contains(i.myName, Common));
+		// On floor 2 a trap chest's bomb hurts by the chest's damage, 5 + 2.
+		p.things[0].luck = -100;
+		Game.Play("goto GoChange", "F", "wait 1.2", "goto Chest", "F");
+		Game.All<Bomb>().Single().delayTime = 0.1f;
+		float hp = p.currentHP;
+		Game.Play("wait 0.4");
+		Assert.Equal(hp - 7, p.currentHP);
 	}
 
 	[Fact]
@@ -214,8 +221,9 @@ public class RunTests {
 		bomb.delayTime = 0.1f;  // before its Start picks the fuse
 		var e = Skeleton();
 		e.body.transform.position = bomb.transform.position + Vector3.right;
+		e.health = 6;
 		Game.Play("wait 0.4");
-		Assert.Equal(140, p.currentHP);
+		Assert.Equal(144, p.currentHP);  // the chest's damage, 5 + floor 1
 		Assert.Equal(0, e.health);
 		Assert.False(bomb.GetComponent<SpriteRenderer>().enabled);
 		Assert.Equal(1, bomb.GetComponentInChildren<ParticleSystem>().plays);
@@ -224,7 +232,7 @@ public class RunTests {
 		// A bomb that meets the player goes off long before its fuse.
 		Object.Instantiate(Game.Get<ItemBox>("Chest").bomb, Me.position + Me.forward * 1.5f, Quaternion.LookRotation(-Me.forward));
 		Game.Play("wait 0.1");
-		Assert.Equal(130, p.currentHP);
+		Assert.Equal(134, p.currentHP);
 	}
 
 	[Fact]
