@@ -285,7 +285,8 @@ public static class Scenes {
 		sprite.AddComponent<SpriteRenderer>();
 		sprite.AddComponent<AudioSource>();
 		sprite.AddComponent<Rigidbody>().useGravity = false;
-		Box(sprite, 0.2f, 2, 0.2f);
+		// Clear of the ground as it bobs, so a sideways sweep passes over the flat RainPlane.
+		Box(sprite, 0.2f, 1.5f, 0.2f);
 		GameObject bar = Obj("HpBar", sprite.transform, 0, 1.3f, 0);
 		bar.AddComponent<MeshRenderer>().enabled = false;
 		Enemy enemy = sprite.AddComponent<Enemy>();

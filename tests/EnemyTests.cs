@@ -22,6 +22,8 @@ public class EnemyTests {
 		Game.Play("wait 8");
 		Assert.Equal("_Body", e.name);
 		Assert.InRange(Vector3.Distance(e.body.transform.position, Player), 0, 5);
+		// Within meleeRange but off the room's RainPlane, which the player stands in the middle of.
+		e.body.transform.position = Player + new Vector3(3.3f, 0, 1);
 		float hp = p.currentHP;
 		Game.Play("wait 3");
 		Assert.InRange(hp - p.currentHP, 5, 6);
