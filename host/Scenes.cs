@@ -273,7 +273,6 @@ public static class Scenes {
 		body.transform.position = Vector3.up;
 		body.AddComponent<NavMeshAgent>();
 		body.AddComponent<AudioSource>();
-		body.AddComponent<DistanceDestruct>();
 		GameObject looker = Obj("Looker", body.transform, 0, 0, 0);
 		looker.AddComponent<LookAtCamera>();
 		looker.AddComponent<Headbobber>();
@@ -287,6 +286,7 @@ public static class Scenes {
 		sprite.AddComponent<Rigidbody>().useGravity = false;
 		// Clear of the ground as it bobs, so a sideways sweep passes over the flat RainPlane.
 		Box(sprite, 0.2f, 1.5f, 0.2f);
+		sprite.AddComponent<DistanceDestruct>().mainBody = body;
 		GameObject bar = Obj("HpBar", sprite.transform, 0, 1.3f, 0);
 		bar.AddComponent<MeshRenderer>().enabled = false;
 		Enemy enemy = sprite.AddComponent<Enemy>();

@@ -64,7 +64,10 @@ public class PropTests {
 		Game.Run();
 		DistanceDestruct[] d = Game.All<DistanceDestruct>().ToArray();
 		Me.position = Vector3.up * 11;
-		d[0].isVisible = false;
+		// The camera sees d[0], then turns to d[2], which stays in view: d[0] is lost.
+		Camera.main.transform.LookAt(d[0].transform.position);
+		Engine.Frames(1);
+		Camera.main.transform.LookAt(d[2].transform.position);
 		d[1].maxHdiff = 5;
 		Engine.Frames(56 * 60);
 		Assert.True(d[0] && d[1]);

@@ -33,6 +33,7 @@ namespace UnityEngine {
 
 	public class Renderer : Component {
 		public bool enabled = true, castShadows = true;
+		internal bool seen;
 		public Material[] materials = { new Material() };
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
 	}
