@@ -284,7 +284,7 @@ public static class Scenes {
 		sprite.AddComponent<SpriteRenderer>();
 		sprite.AddComponent<AudioSource>();
 		sprite.AddComponent<Rigidbody>().useGravity = false;
-		// Clear of the ground as it bobs, so a sideways sweep passes over the flat RainPlane.
+		// Clear of the ground as it bobs, so a sideways sweep passes over the RainPlane on the floor.
 		Box(sprite, 0.2f, 1.5f, 0.2f);
 		sprite.AddComponent<DistanceDestruct>().mainBody = body;
 		GameObject bar = Obj("HpBar", sprite.transform, 0, 1.3f, 0);

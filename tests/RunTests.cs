@@ -221,7 +221,7 @@ public class RunTests {
 		bomb.delayTime = 0.1f;  // before its Start picks the fuse
 		var e = Skeleton();
 		e.body.transform.position = bomb.transform.position + Vector3.right;
-		e.health = 6;
+		e.health = 6;  // the bomb kills it, so it never strikes the player
 		Game.Play("wait 0.4");
 		Assert.Equal(144, p.currentHP);  // the chest's damage, 5 + floor 1
 		Assert.Equal(0, e.health);
