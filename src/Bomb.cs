@@ -53,8 +53,9 @@ public class Bomb : MonoBehaviour
 		GetComponentInChildren<AudioSource>().Play ();
 		
 		rigidbody.useGravity = false;
-		// Disabled so nothing triggers a second explosion. The object stays 2 seconds for the
-		// particles and sound.
+		// The fuse is cancelled and the rest disabled so nothing triggers a second explosion. The
+		// object stays 2 seconds for the particles and sound.
+		CancelInvoke("Explode");
 		collider.enabled = false;
 		enabled = false;
 		Destroy(gameObject,2);

@@ -32,6 +32,7 @@ public class DistanceDestruct : MonoBehaviour {
 		if (go == null) // If it doesn't exist, destroy script.
 		{
 		Destroy(this);
+		yield break;
 		}
 		else other = go.transform;
 		

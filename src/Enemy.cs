@@ -41,6 +41,7 @@ public class Enemy : MonoBehaviour {
 	public bool blob, isBoss = false;
 	public GameObject blobber;
 	bool go, crit;
+	bool burst;
 	public bool isMelee = true;
 	public float meleeRange = 1f;
 	public float projectileSpeed = 500f;
@@ -186,13 +187,14 @@ public class Enemy : MonoBehaviour {
 			RaycastHit bhit;
 			// Blobs do not strike. On touching the player they burst, hurting enemies within 5 and
 			// calling player.hit once per layer-30 collider within 3.5. They then take 30 damage
-			// themselves.
+			// themselves, and a death this brings does not burst again.
 			if (rigidbody.SweepTest(transform.forward, out bhit, meleeRange) && isMelee && bhit.transform.name.CompareTo("_Player") == 0) {
 				if(!blob)
 					player.hit(myDamage, false);
 				if(isMelee)
 					m_timer2 = hitRate;
 				if (blob) {
+					burst = true;
 					Collider[] hitColliders = Physics.OverlapSphere(transform.position, 5, LayerMaskHelper.OnlyIncluding(25));
 					foreach (Collider col in hitColliders) {
 						col.GetComponent<Enemy>().TakeHit(myDamage, false, true, false);
@@ -202,6 +204,7 @@ public class Enemy : MonoBehaviour {
 						player.hit(myDamage, true);
 					}
 					TakeHit(30, false, false, false);
+					burst = false;
 					Instantiate(blobber, transform.position, Quaternion.identity);
 				}
 			}
@@ -253,8 +256,8 @@ public class Enemy : MonoBehaviour {
 			maxDist = 75f;
 		hasSeen = true;
 		// Crit chance is critChance plus 1% per luck point, so 0.05 with luck 10 gives 0.15.
-		// Invisibility is checked after the poison and blob overrides, so such a hit always crits
-		// and ends invisibility.
+		// Invisibility is checked after the blob override, so a blob's hit still crits and ends
+		// invisibility. A poison tick does neither.
 		if (Random.value < player.things[player.myClass].critChance+player.things[player.myClass].luck*0.01f) {
 			crit = true;
 		}
@@ -262,7 +265,7 @@ public class Enemy : MonoBehaviour {
 			crit = false;
 		if(blob)
 			crit = false;
-		if(player.invis) {
+		if(player.invis && !isPoisonTick) {
 			player.StopCoroutine("SetInvis");
 			crit = true;
 			player.invis = false;
@@ -342,8 +345,9 @@ public class Enemy : MonoBehaviour {
 			MessageList.Instance.AddMessage(b, MyColors.Blue);
 			player.currentHP = Mathf.Clamp(player.currentHP, 0, player.things[player.myClass].maxHP);
 		}
-		if(blob && !alive) {
-			// A dying blob bursts with splash on, so neighbouring blobs it kills burst in turn.
+		if(blob && !alive && !burst) {
+			// A dying blob that is not already bursting on the player bursts with splash on, so
+			// neighbouring blobs it kills burst in turn.
 			Collider[] hitColliders = Physics.OverlapSphere(transform.position, 3, LayerMaskHelper.OnlyIncluding(25));
 			foreach (Collider col in hitColliders) {
 				col.GetComponent<Enemy>().TakeHit(myDamage, false, true, false);

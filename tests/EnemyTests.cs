@@ -151,11 +151,14 @@ public class EnemyTests {
 	public void EnemyAttackKinds () {
 		PlayerClass p = Run();
 		Enemy blob = Foe("Blob");
-		blob.body.transform.position = Player + Vector3.back * 6;
+		// Near enough that its burst on touching the player, and the one its death would make, both reach it.
+		blob.body.transform.position = Player + Vector3.back * 2;
 		blob.body.transform.rotation = Quaternion.identity;
-		Game.Play("wait 8");
+		for (int i = 0; i < 80 && blob.health > 0; i++) Game.Play("wait 0.1");
 		Assert.Equal(0, blob.health);
-		Assert.True(p.currentHP < 80);
+		// The touch's burst kills it, and its death does not burst a second time.
+		Assert.Equal(79, p.currentHP);
+		Assert.Equal(1, Game.All<DestructFade>().Count(f => f.name == "BlobSplat(Clone)"));
 		p.currentFloor = 2;
 		Game.Play("goto GoChange", "F", "wait 2");
 		// Kept in front of the player, facing it, until both have shot.

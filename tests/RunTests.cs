@@ -229,9 +229,13 @@ public class RunTests {
 		Assert.Equal(1, bomb.GetComponentInChildren<ParticleSystem>().plays);
 		Game.Play("wait 2");
 		Assert.False(bomb);
-		// A bomb that meets the player goes off long before its fuse.
-		Object.Instantiate(Game.Get<ItemBox>("Chest").bomb, Me.position + Me.forward * 1.5f, Quaternion.LookRotation(-Me.forward));
+		// A bomb that meets the player goes off long before its fuse, and the fuse, ending while the
+		// bomb is still there, does not set it off again.
+		var thrown = (GameObject)Object.Instantiate(Game.Get<ItemBox>("Chest").bomb, Me.position + Me.forward * 1.5f, Quaternion.LookRotation(-Me.forward));
+		thrown.GetComponent<Bomb>().delayTime = 0.5f;
 		Game.Play("wait 0.1");
+		Assert.Equal(134, p.currentHP);
+		Game.Play("wait 1.8");
 		Assert.Equal(134, p.currentHP);
 	}
 

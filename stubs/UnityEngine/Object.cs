@@ -155,6 +155,7 @@ namespace UnityEngine {
 		public void StopCoroutine (string method) { Engine.routines.RemoveAll(r => r.owner == this && r.name == method); }
 		public void StopAllCoroutines () { Engine.routines.RemoveAll(r => r.owner == this); }
 		public void Invoke (string method, float time) { InvokeRepeating(method, time, 0); }
+		public void CancelInvoke (string method) { Engine.invokes.RemoveAll(t => t.owner == this && t.name == method); }
 		public void InvokeRepeating (string method, float time, float rate) {
 			Engine.invokes.Add(new Engine.Timed { owner = this, name = method, at = Time.time + time, rate = rate });
 		}
