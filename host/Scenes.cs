@@ -208,7 +208,7 @@ public static class Scenes {
 		spawner.maxCount = 2;
 		spawner.roomSize = 8;
 		int[][] floors = { new[] { 0 }, new[] { 0, 2 }, new[] { 0, 1, 2 }, new[] { 0, 1, 3 }, new[] { 0, 1, 2, 3 }, new[] { 0, 1, 2, 3 }, new[] { 4 } };
-		foreach (int[] floor in floors) spawner.enemies.Add(new EnemySpawner.e { enemy = System.Array.ConvertAll(floor, i => enemies[i]) });
+		foreach (int[] floor in floors) spawner.enemies.Add(new EnemySpawner.FloorEnemies { enemy = System.Array.ConvertAll(floor, i => enemies[i]) });
 		Chest(room.transform, true);
 		// A chest with no trap, the one that can drop a special item.
 		Chest(Obj("Alcove", room.transform, -5, 0, 5).transform, false);
@@ -394,8 +394,8 @@ public static class Scenes {
 		return menu;
 	}
 
-	static PlayerClass.thing Stats (float maxHP, float strength, float luck, float critChance) {
-		return new PlayerClass.thing { maxHP = maxHP, strength = strength, luck = luck, critChance = critChance };
+	static PlayerClass.ClassStats Stats (float maxHP, float strength, float luck, float critChance) {
+		return new PlayerClass.ClassStats { maxHP = maxHP, strength = strength, luck = luck, critChance = critChance };
 	}
 
 	static AudioClip[] Clips (string name, int count) {

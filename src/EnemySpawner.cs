@@ -8,7 +8,7 @@ public class EnemySpawner : MonoBehaviour {
 
 	public float maxCount, minCount;
 	public float roomSize = 20f;
-	public List<e> enemies = new List<e>();
+	public List<FloorEnemies> enemies = new List<FloorEnemies>();
 	PlayerClass player;
 	public bool items;
 	public int maxFloors = 6;
@@ -26,16 +26,15 @@ public class EnemySpawner : MonoBehaviour {
 		// maxFloors.
 		player.currentFloor = Mathf.Clamp(player.currentFloor, 0, maxFloors);
 		for (int i = 0; i < maxCount; i++) {
-			Vector3 pos = Vector3.zero;
-			pos = UnityEngine.Random.insideUnitSphere*roomSize+transform.position;
+			Vector3 pos = UnityEngine.Random.insideUnitSphere*roomSize+transform.position;
 			int rand = UnityEngine.Random.Range(0, enemies[player.currentFloor].enemy.Length);
 			pos.y = enemies[player.currentFloor].enemy[rand].transform.position.y;
-			GameObject _e = (GameObject)Instantiate(enemies[player.currentFloor].enemy[rand], pos, enemies[player.currentFloor].enemy[rand].transform.rotation);
-			_e.SetActive(true);
+			GameObject spawned = (GameObject)Instantiate(enemies[player.currentFloor].enemy[rand], pos, enemies[player.currentFloor].enemy[rand].transform.rotation);
+			spawned.SetActive(true);
 		}
 	}
 	[System.Serializable]
-	public class e {
+	public class FloorEnemies {
 		public GameObject[] enemy;
 	}
 

@@ -12,7 +12,7 @@ public class Menu : MonoBehaviour
 
     public bool fixme;
 
-    Vector3 h = new Vector3(.5f, .5f, 1f);
+    Vector3 centre = new Vector3(.5f, .5f, 1f);
 
     static Dictionary<string, int> ds;
 
@@ -79,8 +79,8 @@ public class Menu : MonoBehaviour
                 guiText.text = "Loading";
                 guiText.color = c[1];
                 guiText.fontSize = 45;
-                // h is the centre of the viewport, so Loading appears mid-screen.
-                transform.position = h;
+                // The viewport's centre, so Loading appears mid-screen.
+                transform.position = centre;
                 t.enabled = false;
                 transform.parent.guiText.enabled = false;
                 if (f)

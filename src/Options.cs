@@ -66,7 +66,7 @@ public class Options : MonoBehaviour {
 	public Blur backgroundBlur;
 	public GUITexture crosshair;
 	public GameObject quitLabel;
-	Camera camra;
+	Camera mainCamera;
 	
 
 	public GameObject interactText;
@@ -91,7 +91,7 @@ public class Options : MonoBehaviour {
 		sliderRect4_ = sliderRect4;
 		sliderRect5_ = sliderRect5;
 	
-		camra = Camera.main;
+		mainCamera = Camera.main;
 
 		// The && chain only resizes when neither dimension matches the 1024x640 that is set.
 		if (Screen.fullScreen && Screen.width != 1024 && Screen.height != 640 && !Application.isWebPlayer){
@@ -104,7 +104,7 @@ public class Options : MonoBehaviour {
 	
 
 		AudioListener.pause = false; 
-		cam = camra.GetComponentInChildren<vp_FPCamera>();
+		cam = mainCamera.GetComponentInChildren<vp_FPCamera>();
 
 		GameObject camObj = GameObject.Find("WeaponCamera");
 
@@ -252,7 +252,7 @@ public class Options : MonoBehaviour {
 
 		// A narrow field of view, such as when zoomed, hides the crosshair even after the unpaused
 		// branch re-enabled it.
-		if (camra.fieldOfView < 40){
+		if (mainCamera.fieldOfView < 40){
 			crosshair.enabled = false;
 		}
 

@@ -9,10 +9,10 @@ public class PlayerClass : MonoBehaviour {
 
 	// One entry per class, in ChooseClass's order: Thief, Archer, Barbarian, Witch.
 	[System.Serializable]
-	public class thing {
+	public class ClassStats {
 		public float maxHP, strength, luck, critChance;
 	}
-	public thing[] things;
+	public ClassStats[] things;
 
 	public int myClass;
 	public float currentHP;
