@@ -13,7 +13,7 @@ public class EnemyTests {
 	static Vector3 Player { get { return Game.Find("_Player").transform.position; } }
 
 	[Fact]
-	public void Job19_EnemyBehaviour () {
+	public void EnemyBehaviour () {
 		PlayerClass p = Run();
 		p.hasEyes = true;
 		Enemy e = Foe("Skeleton");
@@ -31,7 +31,7 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void Job20_EnemyHits () {
+	public void EnemyHits () {
 		Run();
 		Enemy e = Foe("Skeleton");
 		e.TakeHit(4, false, false, false);
@@ -41,7 +41,7 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void Job21_EnemyDeath () {
+	public void EnemyDeath () {
 		PlayerClass p = Run();
 		p.rage = true;
 		p.currentHP = 70;
@@ -55,7 +55,7 @@ public class EnemyTests {
 	}
 
 	[Fact]
-	public void Job22_PlayerDamageAndEnd () {
+	public void PlayerDamageAndEnd () {
 		PlayerClass p = Run();
 		p.hit(30, false);
 		Assert.Equal(50, p.currentHP);
@@ -146,7 +146,7 @@ public class EnemyTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("c"));
 	}
 
-	// Job 19's other kinds: a blob bursts on the player, ranged foes shoot, bombers throw, and an invisible player is lost.
+	// Other kinds of foe: a blob bursts on the player, ranged foes shoot, bombers throw, and an invisible player is lost.
 	[Fact]
 	public void EnemyAttackKinds () {
 		PlayerClass p = Run();

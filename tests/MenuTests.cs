@@ -20,7 +20,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job01_MenuNavigation () {
+	public void MenuNavigation () {
 		Game.Start();
 		GUIText play = Game.Get<GUIText>("Play");
 		Game.Play("point Play");
@@ -45,7 +45,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job02_StoryScroll () {
+	public void StoryScroll () {
 		Game.Start();
 		Game.Play("point Story", "click", "wait 10.5");
 		Assert.Equal("Intro", Level);
@@ -57,7 +57,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job03_TypewriterText () {
+	public void TypewriterText () {
 		Game.Start();
 		Game.Play("point Play", "click", "wait 0.05");
 		GUIText title = Game.Get<GUIText>("FloorTitle");
@@ -76,7 +76,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job04_ScreenFades () {
+	public void ScreenFades () {
 		Game.Start();
 		Game.Play("wait 0.4");
 		Assert.Equal(1, Shown("#black").a);
@@ -94,7 +94,7 @@ public class MenuTests {
 
 	// Frame times are fixed at 1/60 s here, so only the green reading can be reached.
 	[Fact]
-	public void Job05_FpsCounter () {
+	public void FpsCounter () {
 		Game.Start();
 		Game.Play("Alpha0", "wait 0.6");
 		Assert.Equal(Color.green, Shown("60"));
@@ -103,7 +103,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job06_SiteLock () {
+	public void SiteLock () {
 		Site(true, "HTTP://LOCALHOST/play/index.html");
 		Assert.Null(Application.openedURL);
 		Assert.Null(Game.Find("Quit"));
@@ -115,7 +115,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job07_EndScreen () {
+	public void EndScreen () {
 		Die(p => p.hit(999, false));
 		Assert.True(Game.Shows("Struck down in the dark"));
 		Game.Play("point Retry", "click");
@@ -128,7 +128,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job23_Messages () {
+	public void Messages () {
 		Game.Run();
 		for (int i = 0; i < 6; i++) MessageList.Instance.AddMessage("Msg" + i, i == 5 ? MyColors.Red : MyColors.White);
 		Game.Play("wait 1");
@@ -140,7 +140,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void Job24_PauseMenu () {
+	public void PauseMenu () {
 		Game.Run();
 		Game.Play("Tab");
 		Assert.True(Time.timeScale < 0.001f);

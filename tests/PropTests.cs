@@ -9,7 +9,7 @@ public class PropTests {
 	static DestructFade[] Drops () { return Game.All<DestructFade>().Where(d => d.name == "RainDrop(Clone)").ToArray(); }
 
 	[Fact]
-	public void Job25_LookAtCamera () {
+	public void LookAtCamera_FacesCamera () {
 		Game.Run();
 		LookAtCamera l = Game.All<LookAtCamera>()[0];
 		Me.position = l.transform.position + new Vector3(8, 4, 6);
@@ -21,7 +21,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job26_Compass () {
+	public void Compass_FacesTarget () {
 		Game.Run();
 		Me.position = new Vector3(10, 1, 5);
 		Engine.Frames(1);
@@ -29,7 +29,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job27_DisableByDistance () {
+	public void DisableByDistance_TogglesRenderer () {
 		Transform torch = Game.Run().startRoom.transform.Find("Torch");
 		Renderer r = torch.renderer;
 		DisableByDistance d = torch.GetComponent<DisableByDistance>();
@@ -48,7 +48,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job28_Disabler () {
+	public void Disabler_TogglesRoom () {
 		GameObject room = Game.Run().startRoom;
 		Me.position = new Vector3(55, 1, 0);
 		Engine.Frames(31);
@@ -58,9 +58,9 @@ public class PropTests {
 		Assert.True(room.activeSelf);
 	}
 
-	// Job 29: unseen, too high (a lower maxHdiff), then too far, each only after the delay.
+	// Unseen, too high (a lower maxHdiff), then too far, each only after the delay.
 	[Fact]
-	public void Job29_DistanceDestruct () {
+	public void DistanceDestruct_RemovesAfterDelay () {
 		Game.Run();
 		DistanceDestruct[] d = Game.All<DistanceDestruct>().ToArray();
 		Me.position = Vector3.up * 11;
@@ -79,7 +79,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job30_DestructFade () {
+	public void DestructFade_FadesThenGoes () {
 		Game.Run();
 		Engine.Frames(1);
 		DestructFade drop = Drops().Last();
@@ -96,7 +96,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job31_MakeRain () {
+	public void MakeRain_OnRainPlanes () {
 		Game.Run();
 		Assert.NotEmpty(Drops());
 		foreach (DestructFade d in Drops()) {
@@ -107,7 +107,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job32_HitSound () {
+	public void HitSound_PlaysOnHardHit () {
 		Game.Run();
 		Game.Find("Chest").GetComponent<ItemBox>().trapChest = false; // an item, not a bomb
 		Game.Play("goto Chest", "F", "wait 1");
@@ -123,7 +123,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job33_CycleImages () {
+	public void CycleImages_StepsFrames () {
 		Game.Start();
 		CycleImages c = Game.Get<CycleImages>("Torch");
 		for (int i = 1; i < 6; i++) {
@@ -133,7 +133,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job34_OffsetScroll () {
+	public void OffsetScroll_Scrolls () {
 		Game.Start();
 		Engine.Frames(60);
 		Vector2 v = Game.Find("Backdrop").renderer.material.mainTextureOffset;
@@ -142,7 +142,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job35_FadeColorBounce () {
+	public void FadeColorBounce_ScalesWithColor () {
 		Game.Run();
 		GameObject g = Game.Find("GoChange");
 		SpriteRenderer s = g.GetComponent<SpriteRenderer>();
@@ -158,13 +158,13 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job36_ChangeAnimSpeed () {
+	public void ChangeAnimSpeed_SetsStates () {
 		Game.Start();
 		Assert.All(Game.Get<Animation>("Torch").states, s => Assert.Equal(0.5f, s.speed));
 	}
 
 	[Fact]
-	public void Job37_GarbageCollectManager () {
+	public void GarbageCollectManager_Collects () {
 		Game.Start();
 		int n = System.GC.CollectionCount(2);
 		Engine.Frames(60);
@@ -172,7 +172,7 @@ public class PropTests {
 	}
 
 	[Fact]
-	public void Job38_MyColors () {
+	public void MyColors_CopiedAtAwake () {
 		FieldInfo[] fs = typeof(MyColors).GetFields(BindingFlags.Public | BindingFlags.Static);
 		foreach (FieldInfo f in fs) f.SetValue(null, new Color(0.1f, 0.2f, 0.3f, 0.4f));
 		Game.Start();

@@ -22,7 +22,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job08_ClassChoice () {
+	public void ClassChoice () {
 		Game.Start();
 		Game.Play("point Play", "click", "wait 1", "point Witch");
 		var bio = Game.Get<GUIText>("ClassBio");
@@ -38,7 +38,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job09_Dungeon () {
+	public void Dungeon () {
 		var p = Game.Run();
 		var rooms = Rooms();
 		Assert.Equal(6, rooms.Count);
@@ -48,7 +48,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job10_Gates () {
+	public void Gates () {
 		Transform s = Game.Run().startRoom.transform;
 		for (int i = 0; i < 4; i++)
 			Assert.Equal(s.Find("Blocker" + i).gameObject.activeSelf, s.Find("Gate" + i) == null);
@@ -68,7 +68,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job11_EnemySpawns () {
+	public void EnemySpawns () {
 		Game.Run();
 		var rooms = Rooms();
 		var byRoom = Game.All<Enemy>().ToLookup(e => rooms.OrderBy(r => (r.position - e.body.transform.position).sqrMagnitude).First().name);
@@ -78,7 +78,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job12_Interact () {
+	public void Interact () {
 		Game.Run();
 		var cross = Game.Find("Crosshair");
 		Game.Play("goto Chest");
@@ -95,7 +95,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job13_Chests () {
+	public void Chests () {
 		var p = Game.Run();
 		p.things[0].luck = 65;  // the trap chest never spits its bomb
 		p.bonusItem = true;
@@ -118,7 +118,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job14_Pickups () {
+	public void Pickups () {
 		var p = Game.Run();
 		p.things[0].luck = 100;
 		var at = Game.Find("Chest").transform.position + Vector3.left * 3;
@@ -140,7 +140,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job15_NextFloor () {
+	public void NextFloor () {
 		var p = Game.Run("Alpha3");
 		p.currentHP = 100;
 		p.currentXP = 4;
@@ -158,7 +158,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job16_Traps () {
+	public void Traps () {
 		Game.Start();
 		Game.Play("point Play", "click", "Alpha1");
 		foreach (var h in Game.All<Hazards>()) h.spawnChance = 1;
@@ -184,7 +184,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job17_Arrows () {
+	public void Arrows () {
 		var p = Game.Run("Alpha2");  // Archer: strength 5
 		p.things[1].critChance = -1;
 		var e = Skeleton();
@@ -213,7 +213,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Job18_Bombs () {
+	public void Bombs () {
 		var p = Game.Run("Alpha3");
 		p.things[2].luck = -100;  // the chest always spits its bomb
 		Game.Play("goto Chest", "F");
@@ -240,7 +240,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Rule_RoomJoins () {
+	public void RoomJoins () {
 		var p = Game.Run();
 		var rooms = Rooms().Select(t => t.GetComponent<RoomGame>()).ToList();
 		foreach (var g in rooms) {
@@ -253,7 +253,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Rule_ChestLuckAndSpecialItem () {
+	public void ChestLuckAndSpecialItem () {
 		var p = Game.Run();
 		var boxes = Game.All<ItemBox>();
 		p.things[0].luck = -100;  // trap chance 0.65 + 1
@@ -268,7 +268,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Rule_FloorScaling () {
+	public void FloorScaling () {
 		var p = Game.Run();
 		p.currentFloor = 3;
 		Game.Play("goto GoChange", "F", "wait 1.2");
@@ -285,7 +285,7 @@ public class RunTests {
 	}
 
 	[Fact]
-	public void Rule_StartRoomRemovals () {
+	public void StartRoomRemovals () {
 		var p = Game.Run();
 		Transform s = p.startRoom.transform;
 		Assert.Null(s.Find("Chest"));
