@@ -110,6 +110,8 @@ namespace UnityEngine {
 			float dt = Time.fixedDeltaTime;
 			foreach (Rigidbody b in Engine.Components<Rigidbody>()) {
 				if (b.dead) continue;
+				// A body at rest sleeps, as in Unity, until a force or a new velocity wakes it.
+				if (b.useGravity && b.velocity.sqrMagnitude == 0 && b.contacts.Count > 0) continue;
 				if (b.useGravity) b.velocity += gravity * dt;
 				Collider own = b.GetComponentInChildren<Collider>();
 				Vector3 before = b.velocity;
